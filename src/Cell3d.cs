@@ -64,8 +64,8 @@ public class Cell3d : MonoBehaviour
             yield return true;
         }
 
-        // The rotating flag is cleared only here, after step has passed 1.
-        if (step > 1) {
+        // The rotating flag is cleared only here, once step has reached 1.
+        if (step >= 1) {
             transform.RotateAround (point, axis, (float)(amount * (1 - lastStep)));
             rotating = false;
         }
