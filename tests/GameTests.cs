@@ -118,7 +118,7 @@ public class GameTests
 	[Fact]
 	public void MemoryPhaseCountsWholeSecondsThenLoadsTheNextScene()
 	{
-		var manager = Manager(10, 0, 0);
+		var manager = Manager(10, 45, 45);
 		manager.nextScene = 2;
 		manager.currentLevel.timeForLearningMaze = 3;
 		Host.Step(1);
