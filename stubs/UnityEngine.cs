@@ -265,13 +265,11 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var g in GameObject.all.ToList()) {
-				Object.Destroy(g);
-			}
+			GameObject.all.ForEach(g => g.kept = false);
+			Application.LoadLevel(0);
 			routines.Clear();
 			Input.down.Clear();
 			Input.axes.Clear();
-			Application.loadedLevel = 0;
 		}
 
 		public static void Press(KeyCode key) => Input.down.Add(key);
