@@ -27,7 +27,7 @@ public class Cell : MonoBehaviour
 
 	public bool CellRight ()
 	{
-		return transform.eulerAngles.z < rotationZeroThreshold && transform.eulerAngles.z > -rotationZeroThreshold;
+		return transform.eulerAngles.z < rotationZeroThreshold || transform.eulerAngles.z > 360 - rotationZeroThreshold;
 	}
 	
 	void OnMouseDown ()

@@ -27,7 +27,7 @@ public class Cell3d : MonoBehaviour
 
     public bool CellRight ()
     {
-        return transform.eulerAngles.z < rotationZeroThreshold && transform.eulerAngles.z > -rotationZeroThreshold;
+        return transform.eulerAngles.y < rotationZeroThreshold || transform.eulerAngles.y > 360 - rotationZeroThreshold;
     }
 
     void OnMouseDown ()

@@ -95,6 +95,8 @@ public class GameTests
 		Assert.True(cell.CellRight());
 		cell.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 9));
 		Assert.False(cell.CellRight());
+		cell.transform.rotation = Quaternion.Euler(new Vector3(0, 0, -7));
+		Assert.True(cell.CellRight());
 		cell.transform.rotation = Quaternion.Euler(new Vector3());
 		for (int i = 0; i < 4; i++) {
 			Host.Send(cell.gameObject, "OnMouseDown");
@@ -198,6 +200,10 @@ public class GameTests
 		Host.Send(tile, "OnMouseDown");
 		Host.Step(0.125f, 3);
 		Near(start.y - 180, tile.transform.eulerAngles.y);
+		tile.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
+		Assert.False(level.AllCellsRight());
+		tile.transform.rotation = Quaternion.Euler(new Vector3(0, -7, 0));
+		Assert.True(level.AllCellsRight());
 	}
 
 	[Fact]
