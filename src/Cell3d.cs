@@ -66,7 +66,7 @@ public class Cell3d : MonoBehaviour
 
         // The rotating flag is cleared only here, once step has reached 1.
         if (step >= 1) {
-            transform.RotateAround (point, axis, (float)(amount * (1 - lastStep)));
+            transform.RotateAround (point, axis, amount * (1 - lastStep));
             rotating = false;
         }
     }
